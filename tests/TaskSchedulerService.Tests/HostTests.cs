@@ -45,11 +45,6 @@ namespace Allabex.WCF.TaskSchedulerService.Tests
             return new ChannelFactory<ITaskSchedulerService>(new BasicHttpBinding(), address).CreateChannel();
         }
 
-        private static string TempPath()
-        {
-            return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-        }
-
         [Fact]
         public void AnyOtherArgumentPrintsUsageAndEndsOnEnter()
         {
@@ -75,7 +70,7 @@ namespace Allabex.WCF.TaskSchedulerService.Tests
         [Fact]
         public void ConsoleServerRunsScheduledTasksAndPrintsErrors()
         {
-            var path = TempPath();
+            var path = SchedulerTests.TempPath();
             using (var process = Start("mono", $"\"{m_exe}\" /console"))
             {
                 var output = new StringBuilder();
@@ -102,7 +97,7 @@ namespace Allabex.WCF.TaskSchedulerService.Tests
         [Fact]
         public void WindowsServiceRunsUnderMonoServiceAndLogsStartAndStop()
         {
-            var dir = Directory.CreateDirectory(TempPath()).FullName;
+            var dir = Directory.CreateDirectory(SchedulerTests.TempPath()).FullName;
             var path = Path.Combine(dir, "ran");
             var lockFile = Path.Combine(dir, "service.lock");
             Func<string> read = () => String.Concat(Directory.GetFiles(dir, "*.log", SearchOption.AllDirectories).Select(File.ReadAllText));

@@ -13,6 +13,11 @@ namespace Allabex.WCF.TaskSchedulerService.Tests
             return new ScheduledTask { Name = name, Command = "/bin/sh", Arguments = $"-c \"echo x >> {path}\"", StartTime = DateTime.Now, Interval = interval };
         }
 
+        internal static string TempPath()
+        {
+            return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        }
+
         private static int Lines(string path)
         {
             return File.Exists(path) ? File.ReadAllLines(path).Length : 0;
@@ -21,7 +26,7 @@ namespace Allabex.WCF.TaskSchedulerService.Tests
         [Fact]
         public void OneOffTaskRunsOnceRepeatingTaskAgainAndSameNameReplaces()
         {
-            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            var dir = Directory.CreateDirectory(TempPath()).FullName;
             var service = new TaskSchedulerService();
             service.ScheduleTask(new ScheduledTask { Name = "once", Command = "/no/such/command", StartTime = DateTime.Now });
             service.ScheduleTask(Append("once", Path.Combine(dir, "once")));
@@ -40,7 +45,7 @@ namespace Allabex.WCF.TaskSchedulerService.Tests
         [Fact]
         public void FailingTaskRaisesErrorAndOthersStillRun()
         {
-            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            var path = TempPath();
             var service = new TaskSchedulerService();
             Exception error = null;
             service.Error += (sender, args) => error = args.Exception;
