@@ -20,7 +20,7 @@ namespace Allabex.TaskSchedulerService
                 m_service = new Allabex.WCF.TaskSchedulerService.TaskSchedulerService();
 
                 m_service.StartService();
-                m_service.Error += new ServiceError.ServiceErrorEventHandler(OnError);
+                m_service.Error += OnError;
 
                 Console.WriteLine();
                 Console.WriteLine("**************************************************");
@@ -29,27 +29,27 @@ namespace Allabex.TaskSchedulerService
                 Console.WriteLine();
 
                 m_serviceHost = new ServiceHost(m_service);
-                m_serviceHost.Opened += new System.EventHandler(OnHostOpened);
-                m_serviceHost.Closed += new System.EventHandler(OnHostClosed);
+                m_serviceHost.Opened += OnHostOpened;
+                m_serviceHost.Closed += OnHostClosed;
                 m_serviceHost.Open();
 
-                Console.WriteLine($"\nPress <Enter> to exit.\n");
+                Console.WriteLine("\nPress <Enter> to exit.\n");
                 Console.ReadLine();
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.GetExceptionMessage());
-                Console.WriteLine($"\nPress <Enter> to exit.\n");
+                Console.WriteLine("\nPress <Enter> to exit.\n");
                 Console.ReadLine();
             }
         }
 
-        private static void OnHostOpened(object sender, System.EventArgs e)
+        private static void OnHostOpened(object sender, EventArgs e)
         {
             Console.WriteLine("Service started on:\n" + m_service.Address(m_serviceHost) + "\n");
         }
 
-        private static void OnHostClosed(object sender, System.EventArgs e)
+        private static void OnHostClosed(object sender, EventArgs e)
         {
             Console.WriteLine("Service stoped.\n");
         }

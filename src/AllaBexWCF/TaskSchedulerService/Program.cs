@@ -21,7 +21,7 @@ namespace Allabex.TaskSchedulerService
                         RunAsConsoleServer();
                         break;
                     default:
-                        Console.WriteLine($"TaskSchedulerService.exe [/console]");
+                        Console.WriteLine("TaskSchedulerService.exe [/console]");
                         Console.ReadLine();
                         break;
                 }

@@ -24,7 +24,7 @@ namespace Allabex.TaskSchedulerService
 
             m_service = new Allabex.WCF.TaskSchedulerService.TaskSchedulerService();
 
-            m_service.Error += new ServiceError.ServiceErrorEventHandler(OnError);
+            m_service.Error += OnError;
 
             m_serviceHost = new ServiceHost(m_service);
         }
