@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration.Install;
 using System.Linq;
@@ -44,12 +43,10 @@ namespace Allabex.TaskSchedulerService
         /// <param name="e"></param>
         private void OnBeforeInstall(object sender, InstallEventArgs e)
         {
-            var sc = ServiceController.GetServices();
-            var services = new List<ServiceController>(sc);
+            var services = ServiceController.GetServices();
             if (services.Any((s) => { return String.Equals(s.ServiceName, Constants.ServiceName, StringComparison.OrdinalIgnoreCase); }))
             {
                 var ServiceInstallerObj = new ServiceInstaller();
-                ServiceInstallerObj.Context = new InstallContext();
                 ServiceInstallerObj.Context = Context;
                 ServiceInstallerObj.ServiceName = Constants.ServiceName;
                 ServiceInstallerObj.Uninstall(null);
